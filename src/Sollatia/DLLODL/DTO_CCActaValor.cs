@@ -11,7 +11,7 @@ namespace QuaroVan.ODL
         private string codFraccao = null;
         private string numeroDocumento = null;
         private TipoDocumento tipoDocumento;
-        private Role role = null;
+        private Role role;
         private DateTime dataPagamento;
         private DateTime dataVencimento;
         private string processamentoInfo = null;
