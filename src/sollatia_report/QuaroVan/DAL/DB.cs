@@ -72,7 +72,7 @@ namespace QuaroVan.DAL
                 synSB.Append("tpagador.conjuge,  ");
                 synSB.Append("tfraccao.nome,  ");
                 synSB.Append("taviso.naviso,  ");
-                synSB.Append("IIf( IsNull(taviso.descricao), tprocessamento.descricao, IIf( len(trim(taviso.descricao)) > 0, taviso.descricao, tprocessamento.descricao)) as descricao,");
+                synSB.Append("IIf( taviso.descricao Is Null, tprocessamento.descricao, IIf( len(trim(taviso.descricao)) > 0, taviso.descricao, tprocessamento.descricao)) as descricao,");
                 synSB.Append("taviso.dtEmissao, ");
                 synSB.Append("taviso.dtvencimento, ");
                 synSB.Append("0 as TipoDocumento, ");
