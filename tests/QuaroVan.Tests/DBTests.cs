@@ -1,4 +1,3 @@
-using System;
 using QuaroVan.DAL;
 using Xunit;
 
@@ -12,7 +11,7 @@ namespace QuaroVan.Tests
             StandIn.Database("");
             Assert.True(new DB().checkConnect());
 
-            System.IO.File.WriteAllText(Environment.GetEnvironmentVariable("ODBCINI"), "[Sollatia_Votacoes]\nDriver=SQLite3\nDatabase=/nonexistent/x.db\n");
+            StandIn.DataSource("/nonexistent/sollatia_votacoes.db");
             Assert.False(new DB().checkConnect());
         }
     }

@@ -26,16 +26,22 @@ namespace QuaroVan.Tests
         {
             Directory.CreateDirectory(Dir);
             string db = Path.Combine(Dir, "sollatia_votacoes.db");
-            string ini = Path.Combine(Dir, "odbc.ini");
             File.Delete(db);
-            File.WriteAllText(ini, "[Sollatia_Votacoes]\nDriver=SQLite3\nDatabase=" + db + "\nLoadExt=" + Path.Combine(Root, "stubs", "jet.so") + "\n");
-            Environment.SetEnvironmentVariable("ODBCINI", ini);
+            DataSource(db);
 
             var sqlite = Process.Start(new ProcessStartInfo("sqlite3", "-bail " + db) { UseShellExecute = false, RedirectStandardInput = true });
             sqlite.StandardInput.Write(File.ReadAllText(Path.Combine(Root, "stubs", "schema.sql")) + rows);
             sqlite.StandardInput.Close();
             sqlite.WaitForExit();
             Assert.Equal(0, sqlite.ExitCode);
+        }
+
+        // Points the data source Sollatia_Votacoes at this SQLite file.
+        public static void DataSource(string db)
+        {
+            string ini = Path.Combine(Dir, "odbc.ini");
+            File.WriteAllText(ini, "[Sollatia_Votacoes]\nDriver=SQLite3\nDatabase=" + db + "\nLoadExt=" + Path.Combine(Root, "stubs", "jet.so") + "\n");
+            Environment.SetEnvironmentVariable("ODBCINI", ini);
         }
 
         // frmMain, shown as Application.Run shows it, which loads the condominiums.
