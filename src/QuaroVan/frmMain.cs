@@ -66,7 +66,7 @@ namespace QuaroVan
             String fracao;
             Dictionary<String, Dictionary<String, Double>> mensalidades = db.retrieveMensalidades(codCondominio,fraccao);
             StringBuilder writer = new StringBuilder();
-            writer.Append("{");
+            writer.Append("{\\rtf1\\ansi ");
 
             StringBuilder mainWriter = new StringBuilder();
             Double total = 0;
@@ -290,7 +290,7 @@ namespace QuaroVan
                     totalCondominio[item.CodCondominio] += item.Valor;
             }
 
-            mainWriter.Append(" {\\rtlch\\fcs1 \\af0\\afs24 \\ltrch\\fcs0 \\f0\\fs24 ");
+            mainWriter.Append("{\\rtf1\\ansi\\rtlch\\fcs1 \\af0\\afs24 \\ltrch\\fcs0 \\f0\\fs24 ");
             mainWriter.Append("Total recebimentos: ");
             mainWriter.Append(String.Format(" \\b {0:0.00}€ \\b0 ",
                                                  total));

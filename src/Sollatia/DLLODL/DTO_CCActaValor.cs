@@ -34,10 +34,12 @@ namespace QuaroVan.ODL
         {
             if (obj is DTO_CCActaValor)
             {
-                int thisValue = (this.dataPagamento.Year * 1000) + (this.dataPagamento.Month * 100) + (this.dataPagamento.Day) + (int)long.Parse(this.numeroDocumento);
+                int thisValue = (this.dataPagamento.Year * 10000) + (this.dataPagamento.Month * 100) + (this.dataPagamento.Day);
                 DTO_CCActaValor incomingVehicle = (DTO_CCActaValor)obj;
-                int incomingValue = (incomingVehicle.dataPagamento.Year * 1000) + (incomingVehicle.dataPagamento.Month * 100) + (incomingVehicle.dataPagamento.Day) + (int)long.Parse(incomingVehicle.numeroDocumento);
-                return thisValue.CompareTo(incomingValue);
+                int incomingValue = (incomingVehicle.dataPagamento.Year * 10000) + (incomingVehicle.dataPagamento.Month * 100) + (incomingVehicle.dataPagamento.Day);
+                if (thisValue != incomingValue)
+                    return thisValue.CompareTo(incomingValue);
+                return long.Parse(this.numeroDocumento).CompareTo(long.Parse(incomingVehicle.numeroDocumento));
             }
             else
                 return 0;

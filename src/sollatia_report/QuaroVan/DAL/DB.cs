@@ -43,7 +43,7 @@ namespace QuaroVan.DAL
 
                     c.CodCondominio = reader.GetString(0);
                     c.Nome = reader.GetString(1);
-                    c.NContribuinte = reader.GetString(2);
+                    c.NContribuinte = reader.GetValue(2).ToString();
 
                     list.Add(c);
                 }
@@ -140,11 +140,11 @@ namespace QuaroVan.DAL
                     DTO_CCActaValor cc = new DTO_CCActaValor();
 
                     cc.NomeProprietario = reader.GetString(0);
-                    cc.NomeConguge = reader.GetString(1);
+                    cc.NomeConguge = reader.GetValue(1).ToString();
                     cc.NomeFraccao = reader.GetString(2);
                     cc.CodFraccao = reader.GetString(10);
                     cc.NumeroDocumento = reader.GetValue(3).ToString();
-                    cc.ProcessamentoInfo = reader.GetString(4);
+                    cc.ProcessamentoInfo = reader.GetValue(4).ToString();
                     cc.DataPagamento = reader.GetDate(5);
                     cc.DataVencimento = reader.GetDate(6);
                     cc.TipoDocumento = (TipoDocumento)reader.GetInt32(7);
@@ -161,6 +161,7 @@ namespace QuaroVan.DAL
             {
                 if (cnn.State != System.Data.ConnectionState.Closed)
                     cnn.Close();
+                throw;
             }
             return list;
         }
@@ -297,8 +298,8 @@ namespace QuaroVan.DAL
 
                     cc.CodCondominio = reader.GetString(0);
                     cc.NomeCondominio = reader.GetString(1);
-                    cc.CodPagador = reader.GetString(2);
-                    cc.NomePagador = reader.GetString(3);
+                    cc.CodPagador = reader.GetValue(2).ToString();
+                    cc.NomePagador = reader.GetValue(3).ToString();
                     cc.NumeroRecibo = reader.GetString(5);
                     cc.DataRecibo = reader.GetDate(4);
                     cc.Valor = reader.GetDouble(6);
@@ -312,6 +313,7 @@ namespace QuaroVan.DAL
             {
                 if (cnn.State != System.Data.ConnectionState.Closed)
                     cnn.Close();
+                throw;
             }
             return list;
         }
