@@ -1,5 +1,5 @@
 -- Stand-in for the MS Access database behind the ODBC data source Sollatia_Votacoes:
--- the tables and columns that src/sollatia_report/QuaroVan/DAL/DB.cs reads, for SQLite.
+-- the tables and columns that src/QuaroVan/DAL/DB.cs reads, for SQLite.
 -- Dates are stored as 'YYYY-MM-DD'.
 CREATE TABLE TCondominio (CodCondominio text PRIMARY KEY, Nome text, NContribuinte text);
 CREATE TABLE TPagador (CodPagador text PRIMARY KEY, Nome text, Conjuge text);
