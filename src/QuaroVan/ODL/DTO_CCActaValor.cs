@@ -35,11 +35,11 @@ namespace QuaroVan.ODL
             if (obj is DTO_CCActaValor)
             {
                 int thisValue = (this.dataPagamento.Year * 10000) + (this.dataPagamento.Month * 100) + (this.dataPagamento.Day);
-                DTO_CCActaValor incomingVehicle = (DTO_CCActaValor)obj;
-                int incomingValue = (incomingVehicle.dataPagamento.Year * 10000) + (incomingVehicle.dataPagamento.Month * 100) + (incomingVehicle.dataPagamento.Day);
+                DTO_CCActaValor incoming = (DTO_CCActaValor)obj;
+                int incomingValue = (incoming.dataPagamento.Year * 10000) + (incoming.dataPagamento.Month * 100) + (incoming.dataPagamento.Day);
                 if (thisValue != incomingValue)
                     return thisValue.CompareTo(incomingValue);
-                return long.Parse(this.numeroDocumento).CompareTo(long.Parse(incomingVehicle.numeroDocumento));
+                return long.Parse(this.numeroDocumento).CompareTo(long.Parse(incoming.numeroDocumento));
             }
             else
                 return 0;
