@@ -72,8 +72,7 @@ namespace QuaroVan
             Double total = 0;
             if (fraccao)
             {
-                IDictionary<String, List<DTO_CCActaValor>> tmp = new SortedDictionary<String, List<DTO_CCActaValor>>(input);
-                input = new Dictionary<string, List<DTO_CCActaValor>>(tmp);
+                input = new Dictionary<string, List<DTO_CCActaValor>>(new SortedDictionary<String, List<DTO_CCActaValor>>(input));
             }
             foreach (KeyValuePair<String, List<DTO_CCActaValor>> item in input)
             {
@@ -218,18 +217,18 @@ namespace QuaroVan
                             {
                                 innerWriter.Append(valor.Role);
                                 innerWriter.Append(" \\tab ");
-                                innerWriter.Append((String)valor.NomeProprietario);
+                                innerWriter.Append(valor.NomeProprietario);
                                 
                                 if (valor.NomeConguge.Length>0)
                                 {
                                     innerWriter.Append(" - ");
-                                    innerWriter.Append((String)valor.NomeConguge);
+                                    innerWriter.Append(valor.NomeConguge);
                                 }
                                 innerWriter.Append(" \\par ");
                                 innerWriter.Append(" \\b Documento \\tab Data \\tab Vencimento \\tab Processamento \\tab Valor \\b0 \\par ");
                                 fOwner = true;
                             }
-                            innerWriter.Append((String)valor.NumeroDocumento);
+                            innerWriter.Append(valor.NumeroDocumento);
                             innerWriter.Append(" ");
                             innerWriter.Append(valor.TipoDocumento);
                             innerWriter.Append(" \\tab ");
@@ -250,7 +249,7 @@ namespace QuaroVan
                 {
                     mainWriter.Append(innerWriter.ToString());
                     mainWriter.Append(" \\par ");
-                    total += (Double)totalItem;
+                    total += totalItem;
                 }
 
             }
